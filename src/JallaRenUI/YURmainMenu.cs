@@ -207,14 +207,14 @@ namespace CalviDor.JallaRenUI
         /// Expects credentials[0] to hold the email and credentials[1] the password; a shorter
         /// array throws IndexOutOfRangeException.
         /// </summary>
-        private void LoginUsers(string[] credentials)
+        public static void LoginUsers(string[] credentials)
         {
             // Each call creates a new GameObject and replaces the stored login component without
             // destroying the previous one.
             Plugin.fireBase = new GameObject("InitialLogin").AddComponent<Firebase.InitialLogin>();
             Plugin.fireBase.Login(credentials[0],credentials[1]);
         }
-        private void FireBase_LoginFailed()
+        public static void FireBase_LoginFailed()
         {
             // The size tags are TextMeshPro rich text; the retry prompt appears at 85% and the
             // instruction line at 75%.

@@ -5,7 +5,6 @@ namespace CalviDor.Firebase
     {
         public string localId;
         public string idToken;
-        public string email;
 
         public bool isActive()
         {
@@ -16,7 +15,6 @@ namespace CalviDor.Firebase
         {
             localId = null;
             idToken = null;
-            email = null;
         }
     }
 }

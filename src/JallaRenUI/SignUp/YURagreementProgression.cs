@@ -1,6 +1,5 @@
 using System.Linq;
 using CustomUI.BeatSaber;
-using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -17,8 +16,7 @@ namespace CalviDor.JallaRenUI.SignUp
             base.DidActivate(firstActivation, type);
             if (firstActivation)
             {
-                TextMeshProUGUI agreement = BeatSaberUI.CreateText(rectTransform, "A BELRORIA account keeps your email and your fitness profile (units, weight, height, sex and birth date) with BELRORIA. Agree to create one.", Vector2.zero);
-                agreement.fontSize = 4f;
+                BeatSaberUI.CreateText(rectTransform, "A BELRORIA account keeps your email and your fitness profile (units, weight, height, sex and birth date) with BELRORIA. Agree to create one.", Vector2.zero);
                 Button agree = UnityEngine.Object.Instantiate(Resources.FindObjectsOfTypeAll<Button>().First(x => x.name == "QuitButton"), rectTransform, false);
                 agree.SetButtonText("Agree");
                 agree.onClick.AddListener(delegate ()

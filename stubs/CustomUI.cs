@@ -136,9 +136,9 @@ namespace CustomUI.BeatSaber
             button.GetComponentInChildren<TMP_Text>().text = text;
         }
 
+        /// <summary>Nothing is drawn here, so a button's background has nowhere to show.</summary>
         public static void SetButtonBackground(this Button button, Sprite background)
         {
-            button.background = background;
         }
     }
 }

@@ -258,7 +258,6 @@ namespace UnityEngine.UI
     {
         public bool interactable = true;
         public UnityEvent onClick = new UnityEvent();
-        internal Sprite background;
 
         // A copy gets no listeners: those added while the game runs stay with the original.
         internal override Component Copy()

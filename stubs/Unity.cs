@@ -14,6 +14,7 @@ namespace UnityEngine
         // Every object made, oldest first; those before firstLive belong to a game that has quit.
         private static readonly List<Object> objects = new List<Object>();
         private static int firstLive;
+        private bool destroyed;
 
         public Object()
         {
@@ -31,6 +32,13 @@ namespace UnityEngine
             return copy.GetComponent<T>();
         }
 
+        /// <summary>Takes the object out of the scene; a GameObject takes its components and children with it.</summary>
+        public static void Destroy(Object obj)
+        {
+            obj.destroyed = true;
+            (obj as GameObject)?.DestroyParts();
+        }
+
         internal void Register()
         {
             objects.Add(this);
@@ -38,7 +46,7 @@ namespace UnityEngine
 
         internal static IEnumerable<T> Live<T>()
         {
-            return objects.Skip(firstLive).OfType<T>();
+            return objects.Skip(firstLive).Where(x => !x.destroyed).OfType<T>();
         }
 
         internal static void DestroyAll()
@@ -86,6 +94,16 @@ namespace UnityEngine
                 found = transform.GetChild(i).gameObject.GetComponentInChildren<T>();
             }
             return found;
+        }
+
+        internal void DestroyParts()
+        {
+            foreach (Component component in components)
+            {
+                component.Send("OnDestroy");
+                Destroy(component);
+            }
+            for (int i = 0; i < transform.childCount; i++) Destroy(transform.GetChild(i).gameObject);
         }
 
         internal GameObject Copy()

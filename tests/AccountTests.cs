@@ -43,8 +43,8 @@ namespace Tests
             SignUp("runner@belroria.fit", "secret1");
             Press("Sign Out");
             Assert.False(Plugin.loggedInUser.isActive());
-            Assert.Equal(new[] { "1. View BELRORIA Profile (off)", "2. Login to BELRORIA Account", "3. Create BELRORIA New Account (off)",
-                "4. Anonymous Login (Coming soon)", "5. Sign Out" }, Lines().Skip(2).Take(5));
+            Assert.Equal(new[] { "1. View BELRORIA Profile (off)", "2. Login to BELRORIA Account", "3. Create BELRORIA New Account",
+                "4. Anonymous Login (Coming soon) (off)", "5. Sign Out (off)" }, Lines().Skip(2).Take(5));
         }
     }
 }

@@ -96,20 +96,23 @@ namespace Tests
         }
 
         [Fact]
-        public void BirthDateWrapsAndTheAgeFollowsTheYear()
+        public void BirthDateWrapsKeepsItsDayInTheMonthAndTheAgeFollowsTheYear()
         {
-            Profile.BirthDate = new[] { "2000", "12", "28" };
+            Profile.BirthDate = new[] { "2000", "12", "30" };
             Press("View BELRORIA Profile");
             Press("12");
+            Press("30");
             Press("1");
-            Press("28");
             Assert.Equal(new[] { "7. 2000", "8. 2", "9. 29" }, Lines().Skip(12).Take(3));
-            Press("29");
-            Assert.Equal(new[] { "2000", "2", "1" }, Profile.BirthDate);
             Press("2000");
+            Type("2001");
+            Assert.Equal(new[] { "7. 2001", "8. 2", "9. 28" }, Lines().Skip(12).Take(3));
+            Press("28");
+            Assert.Equal(new[] { "2001", "2", "1" }, Profile.BirthDate);
+            Press("2001");
             Type("1850");
-            Assert.Equal("2000", Profile.BirthDate[0]);
-            Press("2000");
+            Assert.Equal("2001", Profile.BirthDate[0]);
+            Press("2001");
             Type("1985");
             DateTime today = DateTime.UtcNow;
             int age = today.Year - 1985 - (today < new DateTime(today.Year, 2, 1) ? 1 : 0);

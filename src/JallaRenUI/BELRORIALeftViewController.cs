@@ -128,14 +128,13 @@ namespace CalviDor.JallaRenUI {
                 // Create Weight Text Input boxes
                 setUserWeight = UnityEngine.Object.Instantiate(Resources.FindObjectsOfTypeAll<Button>().First(x => x.name == "QuitButton"), rect, false) as Button;
                 setRectValues(setUserWeight.transform as RectTransform, 0.1f, 0.66f, 0.8f, 0.1f, 0);
+                // These defaults only fill in the stored weights below 15 kg or 50 lbs. They run
+                // before the button text is set, so the button shows the weight that is stored.
+                if (Plugin.userData.userBiometrics.metric.Weight < 15) Plugin.userData.userBiometrics.metric.Weight = 60;
+                if (Plugin.userData.userBiometrics.customary.Weight < 50) Plugin.userData.userBiometrics.customary.Weight = 132;
                 setUserWeight.SetButtonText("Weight in " + (units ? "kgs: " + Plugin.userData.userBiometrics.metric.Weight : "lbs: " + Plugin.userData.userBiometrics.customary.Weight));
                 BeatSaberUI.AddHintText(setUserWeight.transform as RectTransform, "Enter belroria weight as " + (units ? "Kilograms" : "Pounds"));
                 setUserWeight.interactable = true;
-                // These defaults only fill in the stored weights below 15 kg or 50 lbs. They run
-                // after the button text was set, so the button shows the old value until the next
-                // change.
-                if (Plugin.userData.userBiometrics.metric.Weight < 15) Plugin.userData.userBiometrics.metric.Weight = 60;
-                if (Plugin.userData.userBiometrics.customary.Weight < 50) Plugin.userData.userBiometrics.customary.Weight = 132;
 
                 setUserWeight.onClick.AddListener(delegate ()
                 {
@@ -270,6 +269,7 @@ namespace CalviDor.JallaRenUI {
                             Plugin.userData.userBiometrics.BirthDate[0] = newYear;
                             BirthYear.SetButtonText(newYear);
                             CalculateNewAge();
+                            BirthDay.SetButtonText(Plugin.userData.userBiometrics.BirthDate[2]);
                             Age.text = $"{Plugin.userData.userBiometrics.Age} Years Old";
                             // This only clears the label text, in case a warning was shown there
                             // earlier.
@@ -289,6 +289,7 @@ namespace CalviDor.JallaRenUI {
                                 Plugin.userData.userBiometrics.BirthDate[0] = foundYear.ToString();
                                 BirthYear.SetButtonText(foundYear.ToString());
                                 CalculateNewAge();
+                                BirthDay.SetButtonText(Plugin.userData.userBiometrics.BirthDate[2]);
                                 Age.text = $"{Plugin.userData.userBiometrics.Age} Years Old";
                                 BirthYearLabel.text = "Year"; // Reset the warning text if one present
                             }
@@ -301,15 +302,15 @@ namespace CalviDor.JallaRenUI {
                     int currentMonth;
                     int.TryParse(Plugin.userData.userBiometrics.BirthDate[1], out currentMonth);
 
-                    // Each press moves the month forward by one and wraps from 12 back to 1. The
-                    // day is not re-checked here, so a day of 31 can be kept in a month with fewer
-                    // days.
+                    // Each press moves the month forward by one and wraps from 12 back to 1.
+                    // CalculateNewAge moves a day past the new month's end back to its last day.
                     if (currentMonth < 12) currentMonth++;
                     else currentMonth = 1;
 
                     Plugin.userData.userBiometrics.BirthDate[1] = currentMonth.ToString();
                     BirthMonth.SetButtonText(currentMonth.ToString());
                     CalculateNewAge();
+                    BirthDay.SetButtonText(Plugin.userData.userBiometrics.BirthDate[2]);
                     Age.text = $"{Plugin.userData.userBiometrics.Age} Years Old";
                     
                 });
@@ -394,9 +395,15 @@ namespace CalviDor.JallaRenUI {
             int dayBorn;
             int.TryParse(Plugin.userData.userBiometrics.BirthDate[2], out dayBorn);
 
-            // The DateTime constructor throws if any part is out of range. An unparsed part that
-            // stays 0 is one case. A day past the end of its month is another, because month and
-            // year can change after the day was set.
+            // A day past the end of its month, left there when the month or year changed after
+            // the day was set, moves back to the month's last day and is stored so.
+            if (dayBorn > DateTime.DaysInMonth(yearBorn, monthBorn))
+            {
+                dayBorn = DateTime.DaysInMonth(yearBorn, monthBorn);
+                Plugin.userData.userBiometrics.BirthDate[2] = dayBorn.ToString();
+            }
+            // DaysInMonth and the DateTime constructor throw if a part is out of range, such as an
+            // unparsed part that stays 0.
             DateTime start = new DateTime(yearBorn, monthBorn, dayBorn);
             TimeSpan age = DateTime.UtcNow - start;
             // TotalHours is cast to int before the divide, so the division is integer and drops

@@ -186,15 +186,17 @@ namespace CalviDor.JallaRenUI
 
         }
         /// <summary>
-        /// Sign_Out and Create_New_Account are left as they were, and anonymous login is turned on
-        /// here even though Successful_Login always turns it off.
+        /// Sets the buttons as Successful_Login does when nobody is signed in; anonymous login
+        /// stays off.
         /// </summary>
         private void SignOut_Sequence()
         {
             Plugin.loggedInUser.SignOut();
             BELRORIA_Profile.interactable = false;
             Login.interactable = true;
-            LoginAnonymously.interactable = true;
+            LoginAnonymously.interactable = false;
+            Create_New_Account.interactable = true;
+            Sign_Out.interactable = false;
         }
         private void Login_sequence()
         {
@@ -239,10 +241,12 @@ namespace CalviDor.JallaRenUI
             {
                 return;
             }
-            // Any earlier menu is dropped so the profile view is always rebuilt from scratch,
-            // which means the if below always runs.
+            // Any earlier menu is dropped, and the earlier profile's view controllers destroyed, so
+            // the profile view is always rebuilt from scratch, which means the if below always runs.
             if (customMenu != null)
             {
+                if (mainViewController != null) UnityEngine.Object.Destroy(mainViewController.gameObject);
+                if (leftViewController != null) UnityEngine.Object.Destroy(leftViewController.gameObject);
                 mainViewController = null;
                 leftViewController = null;
                 rightViewController = null;

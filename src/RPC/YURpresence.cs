@@ -208,12 +208,12 @@ namespace CalviDor.RPC
         #endregion
 
         /// <summary>
-        /// Only the active-scene handler is removed here; sceneLoaded stays subscribed until
-        /// OnApplicationQuit.
+        /// Removes both scene handlers, as OnApplicationQuit does.
         /// </summary>
         private void OnDestroy()
         {
             SceneManager.activeSceneChanged -= SceneManagerOnActiveSceneChanged;
+            SceneManager.sceneLoaded -= SceneManager_sceneLoaded;
             Log("Destroying DRP");
         }
         public void OnUpdate()

@@ -397,9 +397,10 @@ namespace CalviDor.JallaRenUI {
 
             // A day past the end of its month, left there when the month or year changed after
             // the day was set, moves back to the month's last day and is stored so.
-            if (dayBorn > DateTime.DaysInMonth(yearBorn, monthBorn))
+            int daysInMonth = DateTime.DaysInMonth(yearBorn, monthBorn);
+            if (dayBorn > daysInMonth)
             {
-                dayBorn = DateTime.DaysInMonth(yearBorn, monthBorn);
+                dayBorn = daysInMonth;
                 Plugin.userData.userBiometrics.BirthDate[2] = dayBorn.ToString();
             }
             // DaysInMonth and the DateTime constructor throw if a part is out of range, such as an

@@ -20,7 +20,7 @@ namespace CalviDor.JallaRenUI
     public class YURmainMenu : CustomViewController
     {
         public static RectTransform rect;
-        private float leftPOsx = 0.325f;
+        private float leftPosX = 0.325f;
         public static TextMeshProUGUI login_status;
         private Button backButton;
         private static Button BELRORIA_Profile;
@@ -40,7 +40,7 @@ namespace CalviDor.JallaRenUI
                 // Places a control by anchors: x and y are the lower-left corner and w and h the
                 // span, all as fractions of the parent. Zero size delta and offset make it fill
                 // that box exactly, for example x 0.325 and w 0.35 covering 0.325 to 0.675 across.
-                Action<RectTransform, float, float, float, float, float> setting = (rt, x, y, w, h, pivotx) =>
+                Action<RectTransform, float, float, float, float, float> setRectValues = (rt, x, y, w, h, pivotx) =>
                 {
                     rt.anchorMin = new Vector2(x, y);
                     rt.anchorMax = new Vector2(x + w, y + h);
@@ -53,10 +53,10 @@ namespace CalviDor.JallaRenUI
 
 
 
-                login_status = BeatSaberUI.CreateText(rectTransform, String.Empty, UnityEngine.Vector2.zero);
+                login_status = BeatSaberUI.CreateText(rectTransform, String.Empty, Vector2.zero);
                 login_status.fontSize = 6f;
                 login_status.alignment = TextAlignmentOptions.Center;
-                setting(login_status.transform as RectTransform, 0.05f, 0.85f, 0.9f, 0.15f, 0f);
+                setRectValues(login_status.transform as RectTransform, 0.05f, 0.85f, 0.9f, 0.15f, 0f);
 
                 // Each button is a clone of the game's QuitButton. First throws if no such button
                 // is loaded, which would stop the menu from building.
@@ -64,7 +64,7 @@ namespace CalviDor.JallaRenUI
                 // A Sprite over an empty Rect supplies a background that is drawn with no size.
                 BELRORIA_Profile.SetButtonBackground(Sprite.Create(Texture2D.blackTexture, new Rect(), Vector2.zero));
 
-                setting(BELRORIA_Profile.transform as RectTransform, leftPOsx, 0.75f, 0.35f, 0.15f, 0f);
+                setRectValues(BELRORIA_Profile.transform as RectTransform, leftPosX, 0.75f, 0.35f, 0.15f, 0f);
                 BELRORIA_Profile.SetButtonText("View BELRORIA Profile");
 
 
@@ -77,7 +77,7 @@ namespace CalviDor.JallaRenUI
                 Login = UnityEngine.Object.Instantiate(Resources.FindObjectsOfTypeAll<Button>().First(x => x.name == "QuitButton"), rectTransform, false);
                 Login.SetButtonBackground(Sprite.Create(Texture2D.blackTexture, new Rect(), Vector2.zero));
 
-                setting(Login.transform as RectTransform, leftPOsx, 0.55f, 0.35f, 0.15f, 0f);
+                setRectValues(Login.transform as RectTransform, leftPosX, 0.55f, 0.35f, 0.15f, 0f);
                 Login.SetButtonText("Login to BELRORIA Account");
 
 
@@ -85,13 +85,13 @@ namespace CalviDor.JallaRenUI
                 BeatSaberUI.AddHintText(Login.transform as RectTransform, "Enter BELRORIA email and password to login to BELRORIA");
                 Login.onClick.AddListener(delegate ()
                 {
-                    Login_sequence();
+                    Login_Sequence();
                 });
 
                 Create_New_Account = UnityEngine.Object.Instantiate(Resources.FindObjectsOfTypeAll<Button>().First(x => x.name == "QuitButton"), rectTransform, false);
                 Create_New_Account.SetButtonBackground(Sprite.Create(Texture2D.blackTexture, new Rect(), Vector2.zero));
 
-                setting(Create_New_Account.transform as RectTransform, leftPOsx, 0.4f, 0.35f, 0.15f, 0f);
+                setRectValues(Create_New_Account.transform as RectTransform, leftPosX, 0.4f, 0.35f, 0.15f, 0f);
                 Create_New_Account.SetButtonText("Create BELRORIA New Account");
 
                 BeatSaberUI.AddHintText(Create_New_Account.transform as RectTransform, "Create a new BELRORIA account");
@@ -103,7 +103,7 @@ namespace CalviDor.JallaRenUI
                 LoginAnonymously = UnityEngine.Object.Instantiate(Resources.FindObjectsOfTypeAll<Button>().First(x => x.name == "QuitButton"), rectTransform, false);
                 LoginAnonymously.SetButtonBackground(Sprite.Create(Texture2D.blackTexture, new Rect(), Vector2.zero));
 
-                setting(LoginAnonymously.transform as RectTransform, leftPOsx, 0.25f, 0.35f, 0.15f, 0f);
+                setRectValues(LoginAnonymously.transform as RectTransform, leftPosX, 0.25f, 0.35f, 0.15f, 0f);
                 LoginAnonymously.SetButtonText("Anonymous Login (Coming soon)");
                 
 
@@ -117,7 +117,7 @@ namespace CalviDor.JallaRenUI
                 Sign_Out = UnityEngine.Object.Instantiate(Resources.FindObjectsOfTypeAll<Button>().First(x => x.name == "QuitButton"), rectTransform, false);
                 Sign_Out.SetButtonBackground(Sprite.Create(Texture2D.blackTexture, new Rect(), Vector2.zero));
 
-                setting(Sign_Out.transform as RectTransform, leftPOsx, 0.05f, 0.35f, 0.15f, 0f);
+                setRectValues(Sign_Out.transform as RectTransform, leftPosX, 0.05f, 0.35f, 0.15f, 0f);
                 Sign_Out.SetButtonText("Sign Out");
 
 
@@ -130,7 +130,7 @@ namespace CalviDor.JallaRenUI
                 // them.
                 Successful_Login();
                 backButton = UnityEngine.Object.Instantiate(Resources.FindObjectsOfTypeAll<Button>().First(x => x.name == "QuitButton"), rectTransform, false);
-                setting(backButton.transform as RectTransform, 0.03f, 0.011f, 0.25f, 0.1f, 0f);
+                setRectValues(backButton.transform as RectTransform, 0.03f, 0.011f, 0.25f, 0.1f, 0f);
                 backButton.SetButtonText("Back");
                 backButton.interactable = true;
                 backButton.onClick.AddListener(delegate ()
@@ -198,11 +198,11 @@ namespace CalviDor.JallaRenUI
             Create_New_Account.interactable = true;
             Sign_Out.interactable = false;
         }
-        private void Login_sequence()
+        private void Login_Sequence()
         {
             customMenu = BeatSaberUI.CreateCustomMenu<CustomMenu>("Login to BELRORIA Account");
-            BELRORIALoginViewController YVLVC = BeatSaberUI.CreateViewController<BELRORIALoginViewController>();
-            customMenu.SetMainViewController(YVLVC, false);
+            BELRORIALoginViewController loginViewController = BeatSaberUI.CreateViewController<BELRORIALoginViewController>();
+            customMenu.SetMainViewController(loginViewController, false);
             customMenu.Present();
         }
         /// <summary>
@@ -229,8 +229,8 @@ namespace CalviDor.JallaRenUI
         {
 
             customMenu = BeatSaberUI.CreateCustomMenu<CustomMenu>("Sign Up");
-            YURagreementProgression YPVC = BeatSaberUI.CreateViewController<YURagreementProgression>();
-            customMenu.SetMainViewController(YPVC, false);
+            YURagreementProgression agreementViewController = BeatSaberUI.CreateViewController<YURagreementProgression>();
+            customMenu.SetMainViewController(agreementViewController, false);
             customMenu.Present();
         }
         private void Show_BELRORIA_Profile()

@@ -31,7 +31,7 @@ namespace CalviDor.JallaRenUI {
         private static TMPro.TextMeshProUGUI BirthMonthLabel;
         private static TMPro.TextMeshProUGUI BirthDayLabel;
         private static TMPro.TextMeshProUGUI Age;
-        public static Button signOut;
+        public static Button backButton;
         public static RectTransform rect;
 
         private static bool units;
@@ -76,7 +76,7 @@ namespace CalviDor.JallaRenUI {
 
                 // Each button is a copy of the game's existing QuitButton, so First throws if no
                 // button with that name is loaded.
-                switchUnits = UnityEngine.Object.Instantiate(Resources.FindObjectsOfTypeAll<Button>().First(x => x.name == "QuitButton"), rect, false) as Button;
+                switchUnits = UnityEngine.Object.Instantiate(Resources.FindObjectsOfTypeAll<Button>().First(x => x.name == "QuitButton"), rect, false);
                 setRectValues(switchUnits.transform as RectTransform, 0.25f, 0.77f, 0.5f, 0.1f, 0);
                 units = Plugin.userData.userBiometrics.Metric_Units;
                 switchUnits.SetButtonText(units ? "Metric" : "customary");
@@ -84,7 +84,6 @@ namespace CalviDor.JallaRenUI {
                 switchUnits.interactable = true;
                 switchUnits.onClick.AddListener(delegate ()
                 {
-                    bool newUnit = true;
                     // units holds the state shown on screen. The profile's Metric_Units is only
                     // synced when ApplySettings runs.
                     if (units == false)
@@ -96,7 +95,7 @@ namespace CalviDor.JallaRenUI {
                     }
                     else
                     {
-                        if (units == newUnit)
+                        if (units)
                         {
                             setUserWeight.SetButtonText("Weight in Pounds: " + Plugin.userData.userBiometrics.customary.Weight);
                             setUserWeight.gameObject.GetComponentInChildren<HoverHint>().text = "Enter belroria weight in pounds";
@@ -126,7 +125,7 @@ namespace CalviDor.JallaRenUI {
                 UpdateIntViewControllers();
 
                 // Create Weight Text Input boxes
-                setUserWeight = UnityEngine.Object.Instantiate(Resources.FindObjectsOfTypeAll<Button>().First(x => x.name == "QuitButton"), rect, false) as Button;
+                setUserWeight = UnityEngine.Object.Instantiate(Resources.FindObjectsOfTypeAll<Button>().First(x => x.name == "QuitButton"), rect, false);
                 setRectValues(setUserWeight.transform as RectTransform, 0.1f, 0.66f, 0.8f, 0.1f, 0);
                 // These defaults only fill in the stored weights below 15 kg or 50 lbs. They run
                 // before the button text is set, so the button shows the weight that is stored.
@@ -138,7 +137,6 @@ namespace CalviDor.JallaRenUI {
 
                 setUserWeight.onClick.AddListener(delegate ()
                 {
-                    bool newUnit = true;
 
                     if (units == false) BeatSaberUI.DisplayKeyboard("Enter Weight in Pounds (lbs)", Plugin.userData.userBiometrics.customary.Weight.ToString(), null, str =>
                     {
@@ -158,7 +156,7 @@ namespace CalviDor.JallaRenUI {
                     }, null);
                     else
                     {
-                        if (units == newUnit) BeatSaberUI.DisplayKeyboard("Enter Weight in Kilograms", Plugin.userData.userBiometrics.metric.Weight.ToString(), null, str =>
+                        if (units) BeatSaberUI.DisplayKeyboard("Enter Weight in Kilograms", Plugin.userData.userBiometrics.metric.Weight.ToString(), null, str =>
                         {
                             int intWeight;
                             int.TryParse(str, out intWeight);
@@ -237,9 +235,9 @@ namespace CalviDor.JallaRenUI {
 
                 // Create Input boxes for BELRORIA Birth Day information
 
-                BirthYear = UnityEngine.Object.Instantiate(Resources.FindObjectsOfTypeAll<Button>().First(x => x.name == "QuitButton"), rect, false) as Button;
-                BirthMonth = UnityEngine.Object.Instantiate(Resources.FindObjectsOfTypeAll<Button>().First(x => x.name == "QuitButton"), rect, false) as Button;
-                BirthDay = UnityEngine.Object.Instantiate(Resources.FindObjectsOfTypeAll<Button>().First(x => x.name == "QuitButton"), rect, false) as Button;
+                BirthYear = UnityEngine.Object.Instantiate(Resources.FindObjectsOfTypeAll<Button>().First(x => x.name == "QuitButton"), rect, false);
+                BirthMonth = UnityEngine.Object.Instantiate(Resources.FindObjectsOfTypeAll<Button>().First(x => x.name == "QuitButton"), rect, false);
+                BirthDay = UnityEngine.Object.Instantiate(Resources.FindObjectsOfTypeAll<Button>().First(x => x.name == "QuitButton"), rect, false);
 
                 setRectValues(BirthYear.transform as RectTransform, 0.78f, 0.22f, 0.2f, 0.1f, 0); // Five numbers (XPosition, YPosition, widthOfButton, HightOfButton, PivotX)
                 setRectValues(BirthMonth.transform as RectTransform, 0.50f, 0.22f, 0.17f, 0.1f, 0);
@@ -277,13 +275,12 @@ namespace CalviDor.JallaRenUI {
                         }
                         else
                         {
-                            // On rejected input, the previously stored year is read again, despite
-                            // the variable name. The year is forced to 1900 only if the stored
-                            // value is also below 1899 or does not parse. Otherwise the old year
-                            // is kept without any message.
-                            int foundMonth;
-                            int.TryParse(Plugin.userData.userBiometrics.BirthDate[0], out foundMonth);
-                            if (foundMonth < 1899)
+                            // On rejected input, the previously stored year is read again. The year
+                            // is forced to 1900 only if the stored value is also below 1899 or does
+                            // not parse. Otherwise the old year is kept without any message.
+                            int storedYear;
+                            int.TryParse(Plugin.userData.userBiometrics.BirthDate[0], out storedYear);
+                            if (storedYear < 1899)
                             {
                                 foundYear = 1900;
                                 Plugin.userData.userBiometrics.BirthDate[0] = foundYear.ToString();
@@ -370,11 +367,11 @@ namespace CalviDor.JallaRenUI {
 
                 //END  Create Labels for BELRORIA Birth Day Information
 
-                signOut = UnityEngine.Object.Instantiate(Resources.FindObjectsOfTypeAll<Button>().First(x => x.name == "QuitButton"), rect, false) as Button;
-                setRectValues(signOut.transform as RectTransform, 0.03f, 0.03f, 0.25f, 0.1f, 0);
-                signOut.SetButtonText("Back");
-                signOut.interactable = true;
-                signOut.onClick.AddListener(delegate () {
+                backButton = UnityEngine.Object.Instantiate(Resources.FindObjectsOfTypeAll<Button>().First(x => x.name == "QuitButton"), rect, false);
+                setRectValues(backButton.transform as RectTransform, 0.03f, 0.03f, 0.25f, 0.1f, 0);
+                backButton.SetButtonText("Back");
+                backButton.interactable = true;
+                backButton.onClick.AddListener(delegate () {
                     // Back is handed to the central view controller's back action instead of being
                     // handled in this panel.
                     BELRORIACentralViewController.viewControllerCentral.backButtonPressed.Invoke();
@@ -411,8 +408,7 @@ namespace CalviDor.JallaRenUI {
             // any part of a year. 8766 is the hours in an average year of 365.25 days, so leap
             // days are spread evenly. Example: a birth date 30 years and a few days ago gives
             // roughly 263,000 hours, and 263,000 / 8766 = 30.
-            int ageInt = (int)age.TotalHours / 8766;
-            Plugin.userData.userBiometrics.Age = ageInt;
+            Plugin.userData.userBiometrics.Age = (int)age.TotalHours / 8766;
         }
 
         public static void ApplySettings(bool refresh)
@@ -530,13 +526,12 @@ namespace CalviDor.JallaRenUI {
                 {
                     // Converts the centimetre step value back to metres. Example: 175 becomes
                     // 1.75.
-                    float newHeight = (float)(value * 0.01f);
-                    Plugin.userData.userBiometrics.metric.Height = newHeight;
+                    Plugin.userData.userBiometrics.metric.Height = value * 0.01f;
                     
                 }
                 else
                 {
-                    Plugin.userData.userBiometrics.customary.Height = (int)value;
+                    Plugin.userData.userBiometrics.customary.Height = value;
                     
                 }
             }

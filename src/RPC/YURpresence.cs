@@ -160,9 +160,9 @@ namespace CalviDor.RPC
                         {
                             return;
                         }
-                        var GameplayCoreSceneSetupData = BS_Utils.Plugin.LevelData?.GameplayCoreSceneSetupData;
-                        difficultyBeatmap = GameplayCoreSceneSetupData.difficultyBeatmap;
-                        var gameplayModifiers = GameplayCoreSceneSetupData.gameplayModifiers;
+                        var gameplayCoreSceneSetupData = BS_Utils.Plugin.LevelData?.GameplayCoreSceneSetupData;
+                        difficultyBeatmap = gameplayCoreSceneSetupData.difficultyBeatmap;
+                        var gameplayModifiers = gameplayCoreSceneSetupData.gameplayModifiers;
                         //Level Info
                         
                         
@@ -174,7 +174,7 @@ namespace CalviDor.RPC
                         String songName = difficultyBeatmap.level.songName;
                         // Gives text like "SongName [Expert]", using the enum name of the
                         // difficulty.
-                        string songDiff = $"{songName} [{ diffEnum.ToString() }]";
+                        string songDiff = $"{songName} [{diffEnum}]";
                         Log("Made it to this point");
                         Presence.details = songDiff;
                         Presence.state = "Starting up";
